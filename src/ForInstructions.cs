@@ -28,13 +28,13 @@ public class ForInstructions : MonoBehaviour {
             col.gameObject.SetActive(false);
         }
 
-        else if (col.gameObject.tag == "M2-1")
+        else if (col.gameObject.tag == "M3-1")
         {
             InstructionsManual.GetComponent<TextTyper>().Messenger("The third step in cultivating crops is to water the land. Follow the arrows and attach a sprinkler to your tractor");
             col.gameObject.SetActive(false);
         }
 
-        else if (col.gameObject.tag == "M3-1")
+        else if (col.gameObject.tag == "M2-1")
         {
             InstructionsManual.GetComponent<TextTyper>().Messenger("The second step in cultivating crops is to seed the land. Follow the arrows and attach a seeder to your tractor");
             col.gameObject.SetActive(false);

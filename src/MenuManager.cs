@@ -258,6 +258,7 @@ public class MenuManager : MonoBehaviour
     }
     public void QuitALL()
     {
+        Application.Quit();
     }
         public void Yesquit()
     {
