@@ -76,8 +76,9 @@ public class Game
         Hint = forhonor.Text = Make("HintText");
         foreach (string tag in new[] { "M1-1", "M2-1", "M3-1", "M4-1", "M5-1", "TerrainTexture" })
         {
-            Make(tag).tag = tag;
-            Objects.Last().AddComponent<Collider>();
+            GameObject trigger = Make(tag);
+            trigger.tag = tag;
+            trigger.AddComponent<Collider>();
         }
         Make("Counter").AddComponent<Empty>();
         Barn = Make("Barn");
