@@ -42,7 +42,6 @@ public class Game
     public void OpenMenu()
     {
         SceneManager.LoadScene("Menu");
-        Time.deltaTime = 0.02f;
         Menu = Make("Canvas").AddComponent<MenuManager>();
         Menu.Menu = Make("Menu");
         Menu.LevelSelection = Make("LevelSelection");
@@ -123,6 +122,7 @@ public class Game
 
     public void Frame()
     {
+        Time.deltaTime = 0.02f;
         foreach (GameObject made in Objects.Where(made => made.activeSelf).ToList())
         {
             made.SendMessage("Update");
