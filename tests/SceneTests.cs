@@ -26,6 +26,12 @@ public class SceneTests
     {
         return Game.Panel.GetComponent<Text>().text;
     }
+
+    // The work a prompt names after "start": "ploughing" for "... start ploughing the land", "" for no prompt.
+    public string PromptedWork()
+    {
+        return PanelText().Split(" start ").Last().Split(' ')[0];
+    }
 }
 
 public class MenuTests : SceneTests
@@ -162,7 +168,7 @@ public class FarmTests : SceneTests
         Game.OpenFarm();
         Game.Play("enter TerrainTexture");
         Game.Play("frames 100");
-        Assert.Equal(work, PanelText().Split(" start ").Last().Split(' ')[0]);
+        Assert.Equal(work, PromptedWork());
         Assert.Equal(5, Game.Tractor.GetComponent<RCCCarControllerV2>().maxspeed);
         Game.Tractor.GetComponent<RCCCarControllerV2>().maxspeed = 120;
         Game.Panel.GetComponent<TextTyper>().Messenger("");
@@ -186,7 +192,7 @@ public class FarmTests : SceneTests
         Game.Play("hitch");
         Game.Play("frames 200");
         Assert.False(Game.Hint.activeSelf);
-        Assert.Equal(work, PanelText().Split(" start ").Last().Split(' ')[0]);
+        Assert.Equal(work, PromptedWork());
         Game.Panel.GetComponent<TextTyper>().Messenger("");
         Game.Play("frames 200");
         Assert.Equal("", PanelText());
