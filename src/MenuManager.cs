@@ -158,7 +158,7 @@ public class MenuManager : MonoBehaviour
                 // Requests the next interstitial right after showing, so one is loading for later.
                 GoogleMobileAdsScript.Instance.RequestInterstitial();
                 once = true;
-                bol = false;
+                bol = Loading.activeSelf;
             }
         }
     }

@@ -100,6 +100,17 @@ public class MenuTests : SceneTests
         Assert.StartsWith("Farm (level 5)", Game.Show());
     }
 
+    [Fact]
+    public void LevelChosenBeforeTheAdStillLoadsTransporter()
+    {
+        Game.OpenMenu();
+        Game.Play("click Play");
+        Game.Play("click LevelSelectionFunc 1");
+        Game.Play("frames 100");
+        Assert.Contains("shown", Printed.ToString());
+        Assert.StartsWith("Farm (level 1)", Game.Show());
+    }
+
     [Theory]
     [InlineData("LeftRight", 0)]
     [InlineData("Steering", 1)]
