@@ -19,8 +19,8 @@ public class MenuManager : MonoBehaviour
     public GameObject MorePanel;
     public GameObject Loading;
     public Slider Loading_slider;
-    bool bol;
-    bool once;
+    bool barRunning;
+    bool adShown;
 
     void Awake()
     {
@@ -135,15 +135,15 @@ public class MenuManager : MonoBehaviour
         }
 
         // Starts the loading bar running in Update while the Loading panel is still hidden.
-        bol = true;
-        once = false;
+        barRunning = true;
+        adShown = false;
         GoogleMobileAdsScript.Instance.RequestInterstitial();
 }
 
 
     void Update()
     {
-        if (bol)
+        if (barRunning)
         {
             // Fills at 0.5 per second, so it passes 0.5 after about one second and 0.9 after about
             // 1.8.
@@ -152,13 +152,13 @@ public class MenuManager : MonoBehaviour
             {
                 SceneManager.LoadScene("Transporter");
             }
-            else if(Loading_slider.value > .5f && !once)
+            else if(Loading_slider.value > .5f && !adShown)
             {
                 GoogleMobileAdsScript.Instance.ShowInterstitial();
                 // Requests the next interstitial right after showing, so one is loading for later.
                 GoogleMobileAdsScript.Instance.RequestInterstitial();
-                once = true;
-                bol = Loading.activeSelf;
+                adShown = true;
+                barRunning = Loading.activeSelf;
             }
         }
     }
@@ -172,7 +172,7 @@ public class MenuManager : MonoBehaviour
     {
         // Stores the chosen level under "Level" for the scene loaded when the bar reaches 0.9.
         PlayerPrefs.SetInt("Level", n);
-        bol = true;
+        barRunning = true;
         Loading.SetActive(true);
     }
     public void Back()
